@@ -110,6 +110,7 @@ namespace LoveCoupleMod
             writer.EndMessage();
             lover1.components.Add(new Love(lover1, lover2));
             lover2.components.Add(new Love(lover2, lover1));
+            if (lover1IsImpostor == 0) ((Love)lover2.GetComponentByName("Love")).spawnedAsImpostor = true;
             HudManagerPatch.LoadSprites();
             Player localPlayer = PlayerController.getLocalPlayer();
             if (lover1 == localPlayer || lover2 == localPlayer)

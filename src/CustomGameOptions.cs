@@ -1,0 +1,7 @@
+namespace LoveCoupleMod
+{
+    static class CustomGameOptions
+    {
+        public static bool BothLoversDie = true;
+    }
+}
