@@ -126,7 +126,7 @@ public class ShipStatus : MonoBehaviour
 
     static int Living(bool impostor)
     {
-        return PlayerControl.AllPlayerControls.Count(p => !p.PKMHEDAKKHE.AKOHOAJIHBE && p.PKMHEDAKKHE.LGEGJEHCFOG == impostor);
+        return PlayerControl.AllPlayerControls.Count(player => !player.PKMHEDAKKHE.AKOHOAJIHBE && player.PKMHEDAKKHE.LGEGJEHCFOG == impostor);
     }
 
     public bool CheckTaskCompletion()
