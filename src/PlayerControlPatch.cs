@@ -85,15 +85,15 @@ namespace LoveCoupleMod
             CustomGameObjectManager.deleteAll();
             EndGameManagerPatch.LoveCoupleWins = false;
             List<Player> crewMates = getCrewMates(FMAOEJEHPAO);
-            int lover1Index = (byte)new System.Random().Next(0, crewMates.Count);
-            int lover2Index = (byte)new System.Random().Next(0, crewMates.Count);
+            int lover1Index = new System.Random().Next(0, crewMates.Count);
+            int lover2Index = new System.Random().Next(0, crewMates.Count);
             if (lover1Index == lover2Index) lover2Index = (lover2Index + 1) % crewMates.Count;
 
             Player[] impostors = PlayerController.getImpostors();
             byte lover1IsImpostor = (byte)new System.Random().Next(0, 3); // 1/3 -> 0
             if(lover1IsImpostor == 0) //Sometimes lover2 is an impostor
             {
-                lover2Index = (byte)new System.Random().Next(0, impostors.Length); 
+                lover2Index = new System.Random().Next(0, impostors.Length); 
             }
 
             Player lover1 = crewMates[lover1Index];
