@@ -169,7 +169,6 @@ namespace LoveCoupleMod
         [HarmonyPatch(typeof(PlayerControl), nameof(PlayerControl.MurderPlayer))]
         public static bool Prefix(PlayerControl __instance, PlayerControl PAIBDFDMIGK)
         {
-            Love love = (Love)PlayerController.getPlayerById(__instance.PlayerId).GetComponentByName("Love");
             if (PlayerController.getPlayerById(__instance.PlayerId).hasComponent("Love"))
             {
                 __instance.PKMHEDAKKHE.LGEGJEHCFOG = true;
@@ -181,7 +180,6 @@ namespace LoveCoupleMod
         public static void Postfix(PlayerControl __instance, PlayerControl PAIBDFDMIGK) 
         {
             Player player = PlayerController.getPlayerById(__instance.PlayerId);
-            Love love = (Love)PlayerController.getPlayerById(__instance.PlayerId).GetComponentByName("Love");
             if (player.hasComponent("Love"))
             {
                 if(!((Love)player.GetComponentByName("Love")).spawnedAsImpostor)
