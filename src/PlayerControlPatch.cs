@@ -46,7 +46,7 @@ namespace LoveCoupleMod
                 case CustomRPC.SetCouple:
                     byte player1Id = HFPCBBHJIPJ.ReadByte();
                     byte player2Id = HFPCBBHJIPJ.ReadByte();
-                    byte lover1IsImpostor = HFPCBBHJIPJ.ReadByte();
+                    byte lover2IsCrewmate = HFPCBBHJIPJ.ReadByte();
                     HudManagerPatch.LoadSprites();
                     PlayerController.InitPlayers();
                     CustomGameObjectManager.deleteAll();
@@ -55,7 +55,7 @@ namespace LoveCoupleMod
                     Player player2 = PlayerController.getPlayerById(player2Id);
                     player1.components.Add(new Love(player1, player2));
                     player2.components.Add(new Love(player2, player1));
-                    if (lover1IsImpostor == 0)
+                    if (lover2IsCrewmate == 0)
                     {
                         ((Love)player2.GetComponentByName("Love")).spawnedAsImpostor = true;
                     }
@@ -90,15 +90,15 @@ namespace LoveCoupleMod
             if (lover1Index == lover2Index) lover2Index = (lover2Index + 1) % crewMates.Count;
 
             Player[] impostors = PlayerController.getImpostors();
-            byte lover1IsImpostor = (byte)new System.Random().Next(0, 3); // 1/3 -> 0
-            if(lover1IsImpostor == 0) //Sometimes lover2 is an impostor
+            byte lover2IsCrewmate = (byte)new System.Random().Next(0, 3); // 1/3 -> 0
+            if(lover2IsCrewmate == 0) //Sometimes lover2 is an impostor
             {
                 lover2Index = new System.Random().Next(0, impostors.Length); 
             }
 
             Player lover1 = crewMates[lover1Index];
             Player lover2 = crewMates[lover2Index];
-            if(lover1IsImpostor == 0) //Sometimes lover2 is an impostor
+            if(lover2IsCrewmate == 0) //Sometimes lover2 is an impostor
             {
                 lover2 = impostors[lover2Index];
             }
@@ -106,11 +106,11 @@ namespace LoveCoupleMod
             var writer = AmongUsClient.Instance.StartRpc(PlayerControl.LocalPlayer.NetId, (byte)CustomRPC.SetCouple, Hazel.SendOption.Reliable);
             writer.Write(lover1.playerdata.PlayerId);
             writer.Write(lover2.playerdata.PlayerId);
-            writer.Write(lover1IsImpostor);
+            writer.Write(lover2IsCrewmate);
             writer.EndMessage();
             lover1.components.Add(new Love(lover1, lover2));
             lover2.components.Add(new Love(lover2, lover1));
-            if (lover1IsImpostor == 0) ((Love)lover2.GetComponentByName("Love")).spawnedAsImpostor = true;
+            if (lover2IsCrewmate == 0) ((Love)lover2.GetComponentByName("Love")).spawnedAsImpostor = true;
             HudManagerPatch.LoadSprites();
             Player localPlayer = PlayerController.getLocalPlayer();
             if (lover1 == localPlayer || lover2 == localPlayer)
